@@ -1,0 +1,8 @@
+namespace dblib
+{
+    public class cSYS_PROCDAT
+    {
+        public string MsgId = "";
+        public string PROC_TEXT = "";
+    }
+}
