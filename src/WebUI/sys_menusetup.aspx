@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Src="sys_menusetup.aspx.cs" Inherits="SYS_MenuSetup" %>
 <html>
-<head runat="server"><title>選單設定</title></head>
+<head runat="server"><meta charset="utf-8" /><title>選單設定</title></head>
 <body>
 <form id="form1" runat="server">
 <dx:ASPxPageControl ID="ASPxPageControl1" runat="server">
