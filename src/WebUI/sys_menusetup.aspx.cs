@@ -243,7 +243,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
         DevExpress.Web.ASPxGridView.ASPxGridView GridMain = this.FindControl<DevExpress.Web.ASPxGridView.ASPxGridView>("ASPxGridView2");
         if (GridMain != null)
         {
-            DevExpress.Web.ASPxGridView.ASPxGridView GridChild1 = FindControl<DevExpress.Web.ASPxGridView.ASPxGridView>(GridMain, "ASPxGridView3");
+            DevExpress.Web.ASPxGridView.ASPxGridView GridChild1 = sender as DevExpress.Web.ASPxGridView.ASPxGridView;
             if (GridChild1 != null)
             {
                 if (e.DataColumn.FieldName == "MENU_VOID")
@@ -296,7 +296,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
         DevExpress.Web.ASPxGridView.ASPxGridView GridMain = this.FindControl<DevExpress.Web.ASPxGridView.ASPxGridView>("ASPxGridView2");
         if (GridMain != null)
         {
-            DevExpress.Web.ASPxGridView.ASPxGridView GridChild1 = FindControl<DevExpress.Web.ASPxGridView.ASPxGridView>(GridMain, "ASPxGridView3");
+            DevExpress.Web.ASPxGridView.ASPxGridView GridChild1 = sender as DevExpress.Web.ASPxGridView.ASPxGridView;
             if (GridChild1 != null)
             {
                 GridChild1.FocusedRowIndex = e.VisibleIndex;
@@ -328,7 +328,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
             DevExpress.Web.ASPxGridView.ASPxGridView GridChild1 = FindControl<DevExpress.Web.ASPxGridView.ASPxGridView>(GridMain, "ASPxGridView3");
             if (GridChild1 != null)
             {
-                DevExpress.Web.ASPxGridView.ASPxGridView GridChild2 = FindControl<DevExpress.Web.ASPxGridView.ASPxGridView>(GridChild1, "ASPxGridView4");
+                DevExpress.Web.ASPxGridView.ASPxGridView GridChild2 = sender as DevExpress.Web.ASPxGridView.ASPxGridView;
                 if (GridChild2 != null)
                 {
                     if (e.DataColumn.FieldName == "MENU_VOID")
@@ -498,7 +498,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
         DevExpress.Web.ASPxGridView.ASPxGridView GridMain = this.FindControl<DevExpress.Web.ASPxGridView.ASPxGridView>("ASPxGridView22");
         if (GridMain != null)
         {
-            DevExpress.Web.ASPxGridView.ASPxGridView GridChild1 = FindControl<DevExpress.Web.ASPxGridView.ASPxGridView>(GridMain, "ASPxGridView32");
+            DevExpress.Web.ASPxGridView.ASPxGridView GridChild1 = sender as DevExpress.Web.ASPxGridView.ASPxGridView;
             if (GridChild1 != null)
             {
                 if (e.DataColumn.FieldName == "MENU_VOID")
@@ -531,7 +531,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
         DevExpress.Web.ASPxGridView.ASPxGridView GridMain = this.FindControl<DevExpress.Web.ASPxGridView.ASPxGridView>("ASPxGridView22");
         if (GridMain != null)
         {
-            DevExpress.Web.ASPxGridView.ASPxGridView GridChild1 = FindControl<DevExpress.Web.ASPxGridView.ASPxGridView>(GridMain, "ASPxGridView32");
+            DevExpress.Web.ASPxGridView.ASPxGridView GridChild1 = sender as DevExpress.Web.ASPxGridView.ASPxGridView;
             if (GridChild1 != null)
             {
                 GridChild1.FocusedRowIndex = e.VisibleIndex;
@@ -585,7 +585,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
             DevExpress.Web.ASPxGridView.ASPxGridView GridChild1 = FindControl<DevExpress.Web.ASPxGridView.ASPxGridView>(GridMain, "ASPxGridView32");
             if (GridChild1 != null)
             {
-                DevExpress.Web.ASPxGridView.ASPxGridView GridChild2 = FindControl<DevExpress.Web.ASPxGridView.ASPxGridView>(GridChild1, "ASPxGridView42");
+                DevExpress.Web.ASPxGridView.ASPxGridView GridChild2 = sender as DevExpress.Web.ASPxGridView.ASPxGridView;
                 if (GridChild2 != null)
                 {
                     if (e.DataColumn.FieldName == "MENU_VOID")
