@@ -137,7 +137,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     }
     protected void ASPxGridView1_CellEditorInitialize(object sender, DevExpress.Web.ASPxGridView.ASPxGridViewEditorEventArgs e)
     {
-        string NField = e.Column.FieldName.ToString();
+        string NField = e.Column.FieldName;
         if (NField == "MsgId")
         {
             e.Editor.ReadOnly = true;
@@ -175,7 +175,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     }
     protected void ASPxGridView2_CellEditorInitialize(object sender, DevExpress.Web.ASPxGridView.ASPxGridViewEditorEventArgs e)
     {
-        string NField = e.Column.FieldName.ToString();
+        string NField = e.Column.FieldName;
         if (NField == "MENU_ID" || NField == "MENU_TEXT")
         {
             e.Editor.ReadOnly = true;
@@ -228,7 +228,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     }
     protected void ASPxGridView3_CellEditorInitialize(object sender, DevExpress.Web.ASPxGridView.ASPxGridViewEditorEventArgs e)
     {
-        string NField = e.Column.FieldName.ToString();
+        string NField = e.Column.FieldName;
         if (NField == "MENU_ID" || NField == "MENU_TEXT")
         {
             e.Editor.ReadOnly = true;
@@ -312,7 +312,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     }
     protected void ASPxGridView4_CellEditorInitialize(object sender, DevExpress.Web.ASPxGridView.ASPxGridViewEditorEventArgs e)
     {
-        string NField = e.Column.FieldName.ToString();
+        string NField = e.Column.FieldName;
         if (NField == "MENU_ID" || NField == "MENU_TEXT")
         {
             e.Editor.ReadOnly = true;
@@ -477,7 +477,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     }
     protected void ASPxGridView22_CellEditorInitialize(object sender, DevExpress.Web.ASPxGridView.ASPxGridViewEditorEventArgs e)
     {
-        string NField = e.Column.FieldName.ToString();
+        string NField = e.Column.FieldName;
         if (NField == "MENU_ID" || NField == "MENU_TEXT")
         {
             e.Editor.ReadOnly = true;
@@ -486,7 +486,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     }
     protected void ASPxGridView32_CellEditorInitialize(object sender, DevExpress.Web.ASPxGridView.ASPxGridViewEditorEventArgs e)
     {
-        string NField = e.Column.FieldName.ToString();
+        string NField = e.Column.FieldName;
         if (NField == "MENU_ID" || NField == "MENU_TEXT")
         {
             e.Editor.ReadOnly = true;
@@ -569,7 +569,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     }
     protected void ASPxGridView42_CellEditorInitialize(object sender, DevExpress.Web.ASPxGridView.ASPxGridViewEditorEventArgs e)
     {
-        string NField = e.Column.FieldName.ToString();
+        string NField = e.Column.FieldName;
         if (NField == "MENU_ID" || NField == "MENU_TEXT")
         {
             e.Editor.ReadOnly = true;
