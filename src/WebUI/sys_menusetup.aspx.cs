@@ -154,9 +154,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     protected void ASPxGridView2_RowUpdating(object sender, DevExpress.Web.Data.ASPxDataUpdatingEventArgs e)
     {
         mainlib.mainfunc mf = new mainlib.mainfunc();
-        dblib.cSYS_PROCDAT SP = new dblib.cSYS_PROCDAT();
-
-        SP = mf.GetProcText(e.NewValues["MENU_URL"].ToString());
+        dblib.cSYS_PROCDAT SP = mf.GetProcText(e.NewValues["MENU_URL"].ToString());
         short nMenu_Void = 0;
         if (e.NewValues["MENU_URL"].ToString() == "0000")
         {
@@ -272,9 +270,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     protected void ASPxGridView3_RowUpdating(object sender, DevExpress.Web.Data.ASPxDataUpdatingEventArgs e)
     {
         mainlib.mainfunc mf = new mainlib.mainfunc();
-        dblib.cSYS_PROCDAT SP = new dblib.cSYS_PROCDAT();
-
-        SP = mf.GetProcText(e.NewValues["MENU_URL"].ToString());
+        dblib.cSYS_PROCDAT SP = mf.GetProcText(e.NewValues["MENU_URL"].ToString());
         short nMenu_Void = 0;
         if (e.NewValues["MENU_URL"].ToString() == "0000")
         {
@@ -355,9 +351,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     protected void ASPxGridView4_RowUpdating(object sender, DevExpress.Web.Data.ASPxDataUpdatingEventArgs e)
     {
         mainlib.mainfunc mf = new mainlib.mainfunc();
-        dblib.cSYS_PROCDAT SP = new dblib.cSYS_PROCDAT();
-
-        SP = mf.GetProcText(e.NewValues["MENU_URL"].ToString());
+        dblib.cSYS_PROCDAT SP = mf.GetProcText(e.NewValues["MENU_URL"].ToString());
         short nMenu_Void = 0;
         if (e.NewValues["MENU_URL"].ToString() == "0000")
         {
@@ -456,9 +450,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     protected void ASPxGridView22_RowUpdating(object sender, DevExpress.Web.Data.ASPxDataUpdatingEventArgs e)
     {
         mainlib.mainfunc mf = new mainlib.mainfunc();
-        dblib.cSYS_PROCDAT SP = new dblib.cSYS_PROCDAT();
-
-        SP = mf.GetProcText(e.NewValues["MENU_URL"].ToString());
+        dblib.cSYS_PROCDAT SP = mf.GetProcText(e.NewValues["MENU_URL"].ToString());
         short nMenu_Void = 0;
         if (e.NewValues["MENU_URL"].ToString() == "0000")
         {
@@ -548,9 +540,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     protected void ASPxGridView32_RowUpdating(object sender, DevExpress.Web.Data.ASPxDataUpdatingEventArgs e)
     {
         mainlib.mainfunc mf = new mainlib.mainfunc();
-        dblib.cSYS_PROCDAT SP = new dblib.cSYS_PROCDAT();
-
-        SP = mf.GetProcText(e.NewValues["MENU_URL"].ToString());
+        dblib.cSYS_PROCDAT SP = mf.GetProcText(e.NewValues["MENU_URL"].ToString());
         short nMenu_Void = 0;
         if (e.NewValues["MENU_URL"].ToString() == "0000")
         {
@@ -619,9 +609,7 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     protected void ASPxGridView42_RowUpdating(object sender, DevExpress.Web.Data.ASPxDataUpdatingEventArgs e)
     {
         mainlib.mainfunc mf = new mainlib.mainfunc();
-        dblib.cSYS_PROCDAT SP = new dblib.cSYS_PROCDAT();
-
-        SP = mf.GetProcText(e.NewValues["MENU_URL"].ToString());
+        dblib.cSYS_PROCDAT SP = mf.GetProcText(e.NewValues["MENU_URL"].ToString());
         short nMenu_Void = 0;
         if (e.NewValues["MENU_URL"].ToString() == "0000")
         {
