@@ -194,17 +194,17 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
             if (e.DataColumn.FieldName == "MENU_VOID")
             {
                 int value;
-                DevExpress.Web.ASPxEditors.ASPxLabel labShift = GridMain.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labL1MENU_VOID") as DevExpress.Web.ASPxEditors.ASPxLabel;
+                DevExpress.Web.ASPxEditors.ASPxLabel labVoid = GridMain.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labL1MENU_VOID") as DevExpress.Web.ASPxEditors.ASPxLabel;
                 value = Convert.ToInt32(e.CellValue.ToString());
                 if (value == 0)
                 {
-                    labShift.Text = "否";
-                    labShift.ForeColor = Color.Black;
+                    labVoid.Text = "否";
+                    labVoid.ForeColor = Color.Black;
                 }
                 else
                 {
-                    labShift.Text = "是";
-                    labShift.ForeColor = Color.Red;
+                    labVoid.Text = "是";
+                    labVoid.ForeColor = Color.Red;
                 }
             }
         }
@@ -247,17 +247,17 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
                 if (e.DataColumn.FieldName == "MENU_VOID")
                 {
                     int value;
-                    DevExpress.Web.ASPxEditors.ASPxLabel labShift = GridChild1.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labL2MENU_VOID") as DevExpress.Web.ASPxEditors.ASPxLabel;
+                    DevExpress.Web.ASPxEditors.ASPxLabel labVoid = GridChild1.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labL2MENU_VOID") as DevExpress.Web.ASPxEditors.ASPxLabel;
                     value = Convert.ToInt32(e.CellValue.ToString());
                     if (value == 0)
                     {
-                        labShift.Text = "否";
-                        labShift.ForeColor = Color.Black;
+                        labVoid.Text = "否";
+                        labVoid.ForeColor = Color.Black;
                     }
                     else
                     {
-                        labShift.Text = "是";
-                        labShift.ForeColor = Color.Red;
+                        labVoid.Text = "是";
+                        labVoid.ForeColor = Color.Red;
                     }
                 }
             }
@@ -330,17 +330,17 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
                     if (e.DataColumn.FieldName == "MENU_VOID")
                     {
                         int value;
-                        DevExpress.Web.ASPxEditors.ASPxLabel labShift = GridChild2.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labL3MENU_VOID") as DevExpress.Web.ASPxEditors.ASPxLabel;
+                        DevExpress.Web.ASPxEditors.ASPxLabel labVoid = GridChild2.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labL3MENU_VOID") as DevExpress.Web.ASPxEditors.ASPxLabel;
                         value = Convert.ToInt32(e.CellValue.ToString());
                         if (value == 0)
                         {
-                            labShift.Text = "否";
-                            labShift.ForeColor = Color.Black;
+                            labVoid.Text = "否";
+                            labVoid.ForeColor = Color.Black;
                         }
                         else
                         {
-                            labShift.Text = "是";
-                            labShift.ForeColor = Color.Red;
+                            labVoid.Text = "是";
+                            labVoid.ForeColor = Color.Red;
                         }
                     }
                 }
@@ -411,17 +411,17 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
             if (e.DataColumn.FieldName == "MENU_VOID")
             {
                 int value;
-                DevExpress.Web.ASPxEditors.ASPxLabel labShift = GridMain.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labL12MENU_VOID") as DevExpress.Web.ASPxEditors.ASPxLabel;
+                DevExpress.Web.ASPxEditors.ASPxLabel labVoid = GridMain.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labL12MENU_VOID") as DevExpress.Web.ASPxEditors.ASPxLabel;
                 value = Convert.ToInt32(e.CellValue.ToString());
                 if (value == 0)
                 {
-                    labShift.Text = "否";
-                    labShift.ForeColor = Color.Black;
+                    labVoid.Text = "否";
+                    labVoid.ForeColor = Color.Black;
                 }
                 else
                 {
-                    labShift.Text = "是";
-                    labShift.ForeColor = Color.Red;
+                    labVoid.Text = "是";
+                    labVoid.ForeColor = Color.Red;
                 }
             }
         }
@@ -496,17 +496,17 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
                 if (e.DataColumn.FieldName == "MENU_VOID")
                 {
                     int value;
-                    DevExpress.Web.ASPxEditors.ASPxLabel labShift = GridChild1.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labL22MENU_VOID") as DevExpress.Web.ASPxEditors.ASPxLabel;
+                    DevExpress.Web.ASPxEditors.ASPxLabel labVoid = GridChild1.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labL22MENU_VOID") as DevExpress.Web.ASPxEditors.ASPxLabel;
                     value = Convert.ToInt32(e.CellValue.ToString());
                     if (value == 0)
                     {
-                        labShift.Text = "否";
-                        labShift.ForeColor = Color.Black;
+                        labVoid.Text = "否";
+                        labVoid.ForeColor = Color.Black;
                     }
                     else
                     {
-                        labShift.Text = "是";
-                        labShift.ForeColor = Color.Red;
+                        labVoid.Text = "是";
+                        labVoid.ForeColor = Color.Red;
                     }
                 }
             }
@@ -581,17 +581,17 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
                     if (e.DataColumn.FieldName == "MENU_VOID")
                     {
                         int value;
-                        DevExpress.Web.ASPxEditors.ASPxLabel labShift = GridChild2.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labL32MENU_VOID") as DevExpress.Web.ASPxEditors.ASPxLabel;
+                        DevExpress.Web.ASPxEditors.ASPxLabel labVoid = GridChild2.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labL32MENU_VOID") as DevExpress.Web.ASPxEditors.ASPxLabel;
                         value = Convert.ToInt32(e.CellValue.ToString());
                         if (value == 0)
                         {
-                            labShift.Text = "否";
-                            labShift.ForeColor = Color.Black;
+                            labVoid.Text = "否";
+                            labVoid.ForeColor = Color.Black;
                         }
                         else
                         {
-                            labShift.Text = "是";
-                            labShift.ForeColor = Color.Red;
+                            labVoid.Text = "是";
+                            labVoid.ForeColor = Color.Red;
                         }
                     }
                 }
