@@ -372,11 +372,11 @@ public class SYS_MenuSetup : System.Web.UI.Page, System.Web.SessionState.IRequir
     protected void ASPxGridView1_RowUpdated(object sender, DevExpress.Web.Data.ASPxDataUpdatedEventArgs e)
     {
         mainlib.mainfunc mf = new mainlib.mainfunc();
-        int AppkStatus = -1;
+        int MenuUpdStatus;
         string Message = "(" + Session["LoginUserName"].ToString() + ")";
 
-        AppkStatus = mf.SYS_MENUUPD();
-        mf.SystemStatusRecord(Request.QueryString["Sel"].ToString(), "ASPxGridView1_RowUpdated : " + AppkStatus.ToString() + " " + Message);
+        MenuUpdStatus = mf.SYS_MENUUPD();
+        mf.SystemStatusRecord(Request.QueryString["Sel"].ToString(), "ASPxGridView1_RowUpdated : " + MenuUpdStatus.ToString() + " " + Message);
 
     }
     protected void ASPxGridView1_HtmlRowCreated(object sender, DevExpress.Web.ASPxGridView.ASPxGridViewTableRowEventArgs e)
